@@ -175,7 +175,7 @@ namespace homerun
             float animationTime = (Pitcher["Ball_Throw2"].normalizedTime - (int)Pitcher["Ball_Throw2"].normalizedTime);
 
             if (bRealTimeBallMove)
-                Timee = RealTimeBallMove += Time.smoothDeltaTime;
+                BallMoveTime = RealTimeBallMove += Time.smoothDeltaTime;
 
 
             // Releases the ball when the throw clip is at 54%, within a window of ±0.01 either
@@ -189,6 +189,8 @@ namespace homerun
                     goBall.active = true;
                     goBall.transform.position = BallStartPos;
                     BP.StartBallMove((int)NowPitchType);
+                    RealTimeBallMove = 0;
+                    bRealTimeBallMove = true;
                 }
             }
 
