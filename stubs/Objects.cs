@@ -24,7 +24,8 @@ namespace UnityEngine
         {
             this.name = name;
             Engine.objects.Add(this);
-            transform = AddComponent<Transform>();
+            transform = new Transform { gameObject = this };
+            components.Add(transform);
         }
 
         public bool activeSelf { get { return activeSelfValue; } }

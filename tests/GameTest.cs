@@ -6,6 +6,14 @@ using Xunit;
 
 namespace homerun.Tests
 {
+    /// <summary>Counts the physics steps.</summary>
+    public class PhysicsSteps : MonoBehaviour
+    {
+        public int count;
+
+        void FixedUpdate() { count++; }
+    }
+
     /// <summary>
     /// Builds the example's scene on a reset engine and runs its first frame; the helpers feed
     /// input through the engine's host side.
