@@ -41,7 +41,10 @@ namespace homerun
 
             GameObject player = Hidden(Make("Player", Vector3.zero));
             GameObject batter = Make("Batter", Vector3.zero, player.transform);
-            Animation batterAnimation = Animate(batter, "WalkIn", 2, WrapMode.Once, "idle", 1, WrapMode.Loop, "hit", 0.5f, WrapMode.Once);
+            Animation batterAnimation = batter.AddComponent<Animation>();
+            batterAnimation.AddClip("WalkIn", 2, WrapMode.Once);
+            batterAnimation.AddClip("idle", 1, WrapMode.Loop);
+            batterAnimation.AddClip("hit", 0.5f, WrapMode.Once);
             Player_BatterController batterController = batter.AddComponent<Player_BatterController>();
             batterController.Batter = batterAnimation;
             batterController._AudioController = musicController;
@@ -61,7 +64,9 @@ namespace homerun
 
             GameObject pitcher = Make("Pitcher", new Vector3(0, 0, -18.5f));
             Player_PitcherController pitcherController = pitcher.AddComponent<Player_PitcherController>();
-            pitcherController.Pitcher = Animate(pitcher, "Ball_Throw2", 2, WrapMode.Once, "Idle", 1, WrapMode.Loop);
+            pitcherController.Pitcher = pitcher.AddComponent<Animation>();
+            pitcherController.Pitcher.AddClip("Ball_Throw2", 2, WrapMode.Once);
+            pitcherController.Pitcher.AddClip("Idle", 1, WrapMode.Loop);
             pitcherController.Batter = batterAnimation;
 
             GameObject ball = Hidden(Make("goBall", Release));
@@ -204,15 +209,6 @@ namespace homerun
             tween.type = type;
             tween.Values[type] = target;
             tween.Values["time"] = time;
-        }
-
-        // Clips given as name, length, wrap mode, in turn.
-        static Animation Animate(GameObject o, params object[] clips)
-        {
-            Animation animation = o.AddComponent<Animation>();
-            for (int i = 0; i < clips.Length; i += 3)
-                animation.AddClip((string)clips[i], System.Convert.ToSingle(clips[i + 1]), (WrapMode)clips[i + 2]);
-            return animation;
         }
 
         static AudioController Sound(GameObject o, params string[] clips)
