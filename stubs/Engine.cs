@@ -42,7 +42,7 @@ namespace UnityEngine
             Time.time = (float)now;
             Time.frameCount++;
 
-            foreach (GameObject o in objects.ToList())
+            foreach (GameObject o in objects.Where(o => o.transform.parent == null).ToList())
                 Awake(o);
             foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => !b.started))
             {
