@@ -28,7 +28,7 @@ namespace homerun
                     case "knock":
                         Input.acceleration = new Vector3(0, -1, 3);
                         break;
-                    case "wait" when float.TryParse(argument, out seconds):
+                    case "wait" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds):
                         for (int frame = 0; frame < Math.Round(seconds * 60) && !Engine.QuitRequested; frame++)
                             Engine.Frame();
                         break;

@@ -28,7 +28,7 @@ namespace homerun
 		
 		void Start ()
 		{
-			string[] _lineSplit = txt.text.Split("\n"[0]);
+			string[] _lineSplit = txt.text.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 			path =  new Vector3[_lineSplit.Length];
 
@@ -41,9 +41,9 @@ namespace homerun
 				
 				// Each line must hold at least four tab-separated fields; the first is skipped and
 				// fields 1 to 3 become x, y and z, so a shorter line throws here.
-				path[i].x = System.Convert.ToSingle(_vetcorSplit[1]);
-				path[i].y = System.Convert.ToSingle(_vetcorSplit[2]);
-				path[i].z = System.Convert.ToSingle(_vetcorSplit[3]);
+				path[i].x = System.Convert.ToSingle(_vetcorSplit[1], System.Globalization.CultureInfo.InvariantCulture);
+				path[i].y = System.Convert.ToSingle(_vetcorSplit[2], System.Globalization.CultureInfo.InvariantCulture);
+				path[i].z = System.Convert.ToSingle(_vetcorSplit[3], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			startAni = true;
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -313,6 +314,26 @@ namespace homerun.Tests
             TextLoader loader = new GameObject("Short").AddComponent<TextLoader>();
             loader.txt = new TextAsset { text = "p0\t1\t2" };
             Assert.Throws<IndexOutOfRangeException>(() => Engine.Frame());
+        }
+
+        [Fact]
+        public void TextLoaderSkipsTheEmptyLastLineAndReadsDotsUnderACommaLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                TextLoader loader = new GameObject("Trailing").AddComponent<TextLoader>();
+                loader.txt = new TextAsset { text = "p0\t1.5\t2\t-3.25\n" };
+                loader.Target = loader.transform;
+                Engine.Frame();
+                Assert.Equal(1, loader.Length);
+                Assert.Equal(new Vector3(1.5f, 2f, -3.25f), loader.path[0]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
