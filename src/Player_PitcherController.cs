@@ -149,19 +149,19 @@ namespace homerun
                 case 0:
                     BP.bMove = false;
                     goBall.active = false;
-                    goHomeRunBall.GetComponent<ThrowSimulation>().BallThrowing((BallPath)Random.Range((int)BallPath.Swing_Strike, (int)BallPath.Swing_Inside_High));
+                    goHomeRunBall.GetComponent<ThrowSimulation>().BallThrowing((BallPath)Random.Range((int)BallPath.HOMERUN0, (int)BallPath.HOMERUN4));
                     PathMoveEnd();
                     break;
                 case 1:
                     BP.bMove = false;
                     goBall.active = false;
-                    goHomeRunBall.GetComponent<ThrowSimulation>().BallThrowing((BallPath)Random.Range((int)BallPath.FoulBall_Left, (int)BallPath.FoulBall_Right_High));
+                    goHomeRunBall.GetComponent<ThrowSimulation>().BallThrowing((BallPath)Random.Range((int)BallPath.HIT0, (int)BallPath.HIT4));
                     PathMoveEnd();
                     break;
                 case 2:
                     BP.bMove = false;
                     goBall.active = false;
-                    goHomeRunBall.GetComponent<ThrowSimulation>().BallThrowing((BallPath)Random.Range((int)BallPath.OP_Outside, (int)BallPath.OP_Inside_High));
+                    goHomeRunBall.GetComponent<ThrowSimulation>().BallThrowing((BallPath)Random.Range((int)BallPath.FOUL0, (int)BallPath.FOUL3));
                     PathMoveEnd();
                     break;
             }

@@ -58,9 +58,9 @@ namespace homerun.Tests
         }
 
         [Theory]
-        [InlineData(BallPath.Swing_Strike, BallPath.Swing_Inside_High, "HOMERUN", 35)]
-        [InlineData(BallPath.FoulBall_Left, BallPath.FoulBall_Right_High, "HIT", 20)]
-        [InlineData(BallPath.OP_Outside, BallPath.OP_Inside_High, "FOUL", 35)]
+        [InlineData(BallPath.HOMERUN0, BallPath.HOMERUN4, "HOMERUN", 35)]
+        [InlineData(BallPath.HIT0, BallPath.HIT4, "HIT", 20)]
+        [InlineData(BallPath.FOUL0, BallPath.FOUL3, "FOUL", 35)]
         public void EachPitcherRangeGivesPathsOfItsKind(BallPath from, BallPath to, string kind, int lowestAngle)
         {
             Find("goHomeRunBall").active = true;
