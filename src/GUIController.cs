@@ -26,7 +26,7 @@ namespace homerun
 
             /// <summary>
             /// Adding or reordering states above this point shifts the stage values and breaks the
-            /// NowStage + 4 casts here and the "&gt; 4" checks in Player_PitcherController.
+            /// NowStage + 4 casts here and the MissionAllClear checks in Player_PitcherController.
             /// </summary>
             Stage1,
             Stage2,
@@ -146,10 +146,10 @@ namespace homerun
             Ray ray = ViewCamra.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
             RaycastHit hit = new RaycastHit();
             Debug.DrawRay(ray.origin, ray.direction * 100.0f);
-            switch ((int)NowGameState)
+            switch (NowGameState)
             {
 
-                case (int)GameState.Intro:
+                case GameState.Intro:
                     if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetButtonDown("Fire1"))
                     {
 
@@ -198,7 +198,7 @@ namespace homerun
                     }
 
                     break;
-                case (int)GameState.BatterSelect:
+                case GameState.BatterSelect:
 
 
                     if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetButtonDown("Fire1"))
@@ -315,7 +315,7 @@ namespace homerun
                     }
                     break;
 
-                case (int)GameState.MissionComplete:
+                case GameState.MissionComplete:
                     if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetButtonDown("Fire1"))
                     {
 
@@ -367,7 +367,7 @@ namespace homerun
 
                     break;
 
-                case (int)GameState.MissionAllClear:
+                case GameState.MissionAllClear:
                     if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetButtonDown("Fire1"))
                     {
 
@@ -445,7 +445,7 @@ namespace homerun
 
                     break;
 
-                case (int)GameState.MissionFail:
+                case GameState.MissionFail:
                     if (Input.touchCount == 1)
                     {
                         if (Input.GetTouch(0).phase == TouchPhase.Began)
@@ -563,16 +563,16 @@ namespace homerun
 
                     break;
 
-                case (int)GameState.Stage1:
-                case (int)GameState.Stage2:
-                case (int)GameState.Stage3:
-                case (int)GameState.Stage4:
-                case (int)GameState.Stage5:
-                case (int)GameState.Stage6:
-                case (int)GameState.Stage7:
-                case (int)GameState.Stage8:
-                case (int)GameState.Stage9:
-                case (int)GameState.Stage10:
+                case GameState.Stage1:
+                case GameState.Stage2:
+                case GameState.Stage3:
+                case GameState.Stage4:
+                case GameState.Stage5:
+                case GameState.Stage6:
+                case GameState.Stage7:
+                case GameState.Stage8:
+                case GameState.Stage9:
+                case GameState.Stage10:
                     // All ten stage states share this logic; which stage is played comes from
                     // NowStage, not from the state value.
                     Debug.Log(NowStage + "Stage TotalCount : " + _Player_PicherController.NowScore.TotalCount + " / " + StageBallCount[NowStage-1]);
@@ -620,8 +620,7 @@ namespace homerun
                                     textMesh_array[i].text = "Mission : " + StageMissionNumber[NowStage - 1].ToString();
                                     break;
                                 case "StageInt":
-                                    int test = NowStage;
-                                    textMesh_array[i].text = test.ToString();
+                                    textMesh_array[i].text = NowStage.ToString();
                                     break;
                                 case "Score":
                                     // Shows home runs over balls allowed, not over the mission
@@ -646,8 +645,7 @@ namespace homerun
                                     textMesh_array[i].text = "Mission : " + StageMissionNumber[NowStage - 1].ToString();
                                     break;
                                 case "StageInt":
-                                    int test = NowStage;
-                                    textMesh_array[i].text = test.ToString();
+                                    textMesh_array[i].text = NowStage.ToString();
                                     break;
                                 case "Score":
                                     textMesh_array[i].text = "Score : " +

@@ -123,8 +123,8 @@ namespace homerun
         {
             yield return new WaitForSeconds(waitTime);
 
-            // Stage states are numbered above 4, so pitches are thrown only during a stage.
-            if ((int)_GUIController.NowGameState > 4)
+            // Stage states come after MissionAllClear, so pitches are thrown only during a stage.
+            if (_GUIController.NowGameState > GUIController.GameState.MissionAllClear)
             {
                 Pitcher.Play("Ball_Throw2");
                 NowPitchType = (PitchType)Random.Range(0, 4);
@@ -242,7 +242,7 @@ namespace homerun
             // Schedules the next throw four seconds later. bBallThowing is cleared at once so only
             // one throw is scheduled; WaitAndPlay sets it again after each throw, which keeps the
             // pitches coming.
-            if (bBallThowing && (int)_GUIController.NowGameState > 4)
+            if (bBallThowing && _GUIController.NowGameState > GUIController.GameState.MissionAllClear)
             {
                 StartCoroutine(WaitAndPlay(4.0f));
                 bBallThowing = false;
