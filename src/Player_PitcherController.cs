@@ -28,7 +28,7 @@ namespace homerun
 
         int HomeRunNumber;
 
-        float[] PichTypeTime;
+        float[] PitchTypeTime;
         float[] BatterSwingTime;
 
         bool bRealTimeBallMove;
@@ -99,7 +99,7 @@ namespace homerun
 
         void Start()
         {
-            PichTypeTime = new float[4];
+            PitchTypeTime = new float[4];
             BatterSwingTime = new float[4];
 
             BatterSwingTime[(int)PitchType.FF] = 0.28f;
@@ -107,10 +107,10 @@ namespace homerun
             BatterSwingTime[(int)PitchType.TF] = 0.28f;
             BatterSwingTime[(int)PitchType.SL] = 0.28f;
 
-            PichTypeTime[(int)PitchType.FF] = 1.08f;
-            PichTypeTime[(int)PitchType.CV] = 1.33f;
-            PichTypeTime[(int)PitchType.TF] = 1.16f;
-            PichTypeTime[(int)PitchType.SL] = 1.25f;
+            PitchTypeTime[(int)PitchType.FF] = 1.08f;
+            PitchTypeTime[(int)PitchType.CV] = 1.33f;
+            PitchTypeTime[(int)PitchType.TF] = 1.16f;
+            PitchTypeTime[(int)PitchType.SL] = 1.25f;
 
             NowPitchType = (PitchType)Random.Range(0, 4);
             NowScore = new Score(0, 0, 0, 0);

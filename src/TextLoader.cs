@@ -37,13 +37,13 @@ namespace homerun
 			Debug.Log(_lineSplit.Length);
 			for (int i = 0; i < _lineSplit.Length; i++)
 			{
-				string[] _vetcorSplit = _lineSplit[i].Split("\t"[0]);
+				string[] _vectorSplit = _lineSplit[i].Split("\t"[0]);
 				
 				// Each line must hold at least four tab-separated fields; the first is skipped and
 				// fields 1 to 3 become x, y and z, so a shorter line throws here.
-				path[i].x = System.Convert.ToSingle(_vetcorSplit[1], System.Globalization.CultureInfo.InvariantCulture);
-				path[i].y = System.Convert.ToSingle(_vetcorSplit[2], System.Globalization.CultureInfo.InvariantCulture);
-				path[i].z = System.Convert.ToSingle(_vetcorSplit[3], System.Globalization.CultureInfo.InvariantCulture);
+				path[i].x = System.Convert.ToSingle(_vectorSplit[1], System.Globalization.CultureInfo.InvariantCulture);
+				path[i].y = System.Convert.ToSingle(_vectorSplit[2], System.Globalization.CultureInfo.InvariantCulture);
+				path[i].z = System.Convert.ToSingle(_vectorSplit[3], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			startAni = true;
 		}

@@ -23,7 +23,7 @@ namespace homerun
         public float gravity = 9.8f;
         void Awake()
         {
-            myTransform = transform as Transform;
+            myTransform = transform;
         }
 
         void Start()
@@ -78,17 +78,17 @@ namespace homerun
         
         IEnumerator SimulateProjectile()
         {
-            Projectile.position = myTransform.position + new Vector3(0, 0, 0);       
+            Projectile.position = myTransform.position;
 
             float target_Distance = Vector3.Distance(Projectile.position, Target);
 
             // The range formula d = v² sin(2θ) / g solved for v², so the value here is a squared
             // speed, which is why Sqrt follows. For example, d 49, θ 45 and g 9.8 give 480.2, a
             // speed of about 21.9, Vx and Vy of about 15.5, and a flight of about 3.16 seconds.
-            float projectile_Velocity = target_Distance / (Mathf.Sin(2 * firingAngle * Mathf.Deg2Rad) / gravity);
+            float projectile_VelocitySquared = target_Distance / (Mathf.Sin(2 * firingAngle * Mathf.Deg2Rad) / gravity);
 
-            float Vx = Mathf.Sqrt(projectile_Velocity) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
-            float Vy = Mathf.Sqrt(projectile_Velocity) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
+            float Vx = Mathf.Sqrt(projectile_VelocitySquared) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
+            float Vy = Mathf.Sqrt(projectile_VelocitySquared) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
 
             float flightDuration = target_Distance / Vx;
 
